@@ -132,10 +132,16 @@ namespace UnityEngine {
 		}
 
 		public T GetComponent<T>() {
+			T[] all = GetComponents<T>();
+			return all.Length > 0 ? all[0] : default(T);
+		}
+
+		public T[] GetComponents<T>() {
+			var list = new List<T>();
 			foreach (Component c in components) {
-				if (c is T) { return (T)(object)c; }
+				if (c is T) { list.Add((T)(object)c); }
 			}
-			return default(T);
+			return list.ToArray();
 		}
 
 		public T AddComponent<T>() where T : Component, new() {
