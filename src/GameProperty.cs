@@ -82,18 +82,13 @@ public class GameProperty {
 
 	public float magnetDuration {
 		get {
-			// Every read multiplies the stored value again: at level 1 reads give 15, then 22.5,
-			// so read it once per use.
-			_magnetDuration = _magnetDuration + (_magnetDuration  * (levelMagnet * 50.0f / 100.0f));
-			return _magnetDuration;
+			return _magnetDuration + (_magnetDuration  * (levelMagnet * 50.0f / 100.0f));
 		}
 	}
 
 	public float regenTime {
 		get {
-			// Every read subtracts again: at level 2 reads give 30, then 20.
-			_regenTime = _regenTime - levelHealthRegen * 5.0f;
-			return _regenTime;
+			return _regenTime - levelHealthRegen * 5.0f;
 		}
 	}
 
