@@ -153,7 +153,9 @@ public static class Scenes {
 		sc.run = new AudioClip { name = "run" };
 		sc.landed = new AudioClip { name = "landed" };
 		sc.coin = Make("CoinSound", audio.transform).AddComponent<AudioSource>();
+		sc.coin.clip = new AudioClip { name = "coin" };
 		sc.gunSound = Make("GunSound", audio.transform).AddComponent<AudioSource>();
+		sc.gunSound.clip = new AudioClip { name = "gun" };
 
 		GameObject hero = Make("Hero", null, 0, 0, "Player");
 		hero.AddComponent<Rigidbody2D>();
