@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as play/ does, on saved state of its own, and types commands into it.
+/// </summary>
+public abstract class GameTest : IDisposable {
+	protected readonly string prefsFile = Path.GetTempFileName();
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+
+	protected GameTest() {
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
+		AudioListener.volume = 1;
+		Console.SetOut(output);
+		Scenes.Register();
+		Host.Load("Menu");
+	}
+
+	public void Dispose() {
+		Console.SetOut(console);
+		File.Delete(prefsFile);
+	}
+
+	/// <summary>
+	/// Types the commands and returns what the game printed meanwhile.
+	/// </summary>
+	protected string Type(params string[] commands) {
+		int start = output.GetStringBuilder().Length;
+		foreach (string command in commands) {
+			Program.Execute(command);
+		}
+		return output.ToString().Substring(start);
+	}
+
+	protected static T Get<T>(string name) {
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	protected static string Text(string name) {
+		return Get<UILabel>(name).text;
+	}
+
+	protected static float X(string name) {
+		return GameObject.Find(name).transform.position.x;
+	}
+
+	/// <summary>
+	/// From the menu through Loading into a fresh run.
+	/// </summary>
+	protected void StartRun() {
+		Assert.Contains("Scene Main", Type("click BtnPlay", "wait 0.04"));
+	}
+}
