@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -48,6 +49,27 @@ public abstract class GameTest : IDisposable {
 
 	protected static float X(string name) {
 		return GameObject.Find(name).transform.position.x;
+	}
+
+	protected static float Y(string name) {
+		return GameObject.Find(name).transform.position.y;
+	}
+
+	/// <summary>
+	/// A tap on the screen point where the object is.
+	/// </summary>
+	protected static string TapAt(string name) {
+		Vector3 at = GameObject.Find(name).transform.position - GameObject.Find("Main Camera").transform.position;
+		return string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", at.x * 48 + 400, at.y * 48 + 240);
+	}
+
+	/// <summary>
+	/// Lifts the hero high over the track, where nothing reaches it, to keep the run going.
+	/// </summary>
+	protected static void Hover() {
+		GameObject hero = GameObject.Find("Hero");
+		hero.GetComponent<Rigidbody2D>().gravityScale = 0;
+		hero.transform.position = new Vector3(hero.transform.position.x, 10, 0);
 	}
 
 	/// <summary>
