@@ -164,6 +164,11 @@ public class MainTests : GameTest {
 		Type("wait 40");
 		Assert.True(Active("Heart5"));
 		Assert.False(Active("RegenBar"));
+		MainCharacter.init.GetHurt(1);
+		Type("wait 19");
+		Assert.False(Active("Heart5"));
+		Type("wait 1.5");
+		Assert.True(Active("Heart5"));
 	}
 
 	[Fact]

@@ -143,13 +143,12 @@ namespace UnityEngine {
 	}
 
 	/// <summary>
-	/// Plays nothing; keeps the last trigger it was told, for the host's show command.
+	/// Plays nothing, so a blend value changes nothing; keeps the last trigger, for the host's show command.
 	/// </summary>
 	public class Animator : Behaviour {
 		public string lastTrigger = "";
-		Dictionary<string, float> floats = new Dictionary<string, float>();
 
-		public void SetFloat(string name, float value) { floats[name] = value; }
+		public void SetFloat(string name, float value) { }
 		public void SetTrigger(string name) { lastTrigger = name; }
 	}
 

@@ -25,7 +25,7 @@ namespace UnityEngine {
 		}
 
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static List<GameObject> roots = new List<GameObject>();
 		internal static List<Timer> timers = new List<Timer>();
 		internal static List<Routine> routines = new List<Routine>();
@@ -176,12 +176,11 @@ namespace UnityEngine {
 		/// </summary>
 		internal static object Call(MonoBehaviour b, string name, object value = null) {
 			MethodInfo m;
-			string key = b.GetType().FullName + "." + name;
-			if (!methods.TryGetValue(key, out m)) {
+			if (!methods.TryGetValue((b.GetType(), name), out m)) {
 				for (Type type = b.GetType(); m == null && type != typeof(MonoBehaviour); type = type.BaseType) {
 					m = type.GetMethod(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				}
-				methods[key] = m;
+				methods[(b.GetType(), name)] = m;
 			}
 			if (m == null) { return null; }
 			try {
