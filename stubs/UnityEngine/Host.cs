@@ -102,7 +102,7 @@ namespace UnityEngine {
 			}
 			foreach (Timer t in timers.ToArray()) {
 				if (!timers.Contains(t) || t.due > Time.time + 0.001f) { continue; }
-				if (t.repeat > 0) { t.due += t.repeat; }
+				if (t.repeat > 0 && t.owner) { t.due += t.repeat; }
 				else { timers.Remove(t); }
 				if (t.owner) { Call(t.owner, t.method, null); }
 			}
