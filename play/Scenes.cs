@@ -171,7 +171,7 @@ public static class Scenes {
 		Box(bullet, 0.3f, 0.3f, true);
 		Make("BulletController", hero.transform, 0.6f, 0.2f).AddComponent<BulletController>().bullet = bullet.transform;
 
-		GameObject cam = Make("Main Camera", null, 5, 0, "MainCamera");
+		GameObject cam = Make("Main Camera", tag: "MainCamera");
 		cam.transform.localPosition = new Vector3(5, 0, -10);
 		cam.AddComponent<Camera>();
 		cam.AddComponent<CameraFollower>().followTarget = hero.transform;
