@@ -280,7 +280,8 @@ public class UIController : MonoBehaviour {
 	//Magnet.
 	public void Magnet(){
 		btnMagnet.value = 1f;
-		StartCoroutine(ieMagnet(GameProperty.init.magnetDuration));
+		StopCoroutine("ieMagnet");
+		StartCoroutine("ieMagnet", GameProperty.init.magnetDuration);
 	}
 	IEnumerator ieMagnet(float time){
 		float _timeStartedLerping = Time.time;

@@ -181,7 +181,7 @@ public class MainTests : GameTest {
 	}
 
 	[Fact]
-	public void TheMagnetPullsCoinsForTenSecondsAndHalfAgainAtLevelOne() {
+	public void TheMagnetPullsCoinsForTenSecondsAndHalfAgainAtLevelOneFromItsLastPickup() {
 		GameProperty.init.levelMagnet = 1;
 		StartRun();
 		Object.Instantiate(GameController.init.magnetItem, new Vector3(X("Hero") + 1, 0, 0), Quaternion.identity);
@@ -199,7 +199,11 @@ public class MainTests : GameTest {
 		Assert.Equal(0, Get<UISlider>("MagnetBar").value);
 
 		Object.Instantiate(GameController.init.magnetItem, new Vector3(X("Hero") + 1, 10, 0), Quaternion.identity);
-		Type("wait 14.5");
+		Type("wait 5");
+		Object.Instantiate(GameController.init.magnetItem, new Vector3(X("Hero") + 1, 10, 0), Quaternion.identity);
+		Type("wait 10.5");
+		Assert.True(Active("Magnet"));
+		Type("wait 4");
 		Assert.True(Active("Magnet"));
 		Type("wait 1");
 		Assert.False(Active("Magnet"));

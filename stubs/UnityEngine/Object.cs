@@ -217,8 +217,8 @@ namespace UnityEngine {
 			StartRoutine(routine, null);
 		}
 
-		public void StartCoroutine(string methodName) {
-			StartRoutine((IEnumerator)Host.Call(this, methodName, null), methodName);
+		public void StartCoroutine(string methodName, object value = null) {
+			StartRoutine((IEnumerator)Host.Call(this, methodName, value), methodName);
 		}
 
 		public void StopCoroutine(string methodName) {
