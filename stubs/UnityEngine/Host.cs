@@ -165,9 +165,7 @@ namespace UnityEngine {
 
 		static void Walk<T>(Transform t, List<T> list) {
 			if (!t.gameObject.active) { return; }
-			foreach (Component c in t.gameObject.components) {
-				if (c is T) { list.Add((T)(object)c); }
-			}
+			list.AddRange(t.gameObject.GetComponents<T>());
 			foreach (Transform child in t.children.ToArray()) { Walk(child, list); }
 		}
 
