@@ -26,7 +26,7 @@ public class UIController : MonoBehaviour {
 	public GameObject txtAwesome;
 	private bool isRegening = false;
 	
-	private float rex;
+	private float runnerOffset;
 	private float highScore;
 	private Vector3 getRunnerDefaultPos;
 	/// <summary>
@@ -67,14 +67,14 @@ public class UIController : MonoBehaviour {
 	
 	public void SetScore(float score){
 		txtScore.text = ""+score;
-		// Example: score 150 against record 300 gives py 0.5, moving the runner 100 units right.
+		// Example: score 150 against record 300 gives progress 0.5, moving the runner 100 units right.
 		// Past 1 the icon stops and the champion tween starts once.
-		float py = (score/highScore);
-		if(py<=1){
-			rex = moveDistance*py;
-			Vector3 pX = getRunnerDefaultPos;
-			pX.x+=rex;
-			runner.localPosition = pX;
+		float progress = (score/highScore);
+		if(progress<=1){
+			runnerOffset = moveDistance*progress;
+			Vector3 runnerPos = getRunnerDefaultPos;
+			runnerPos.x+=runnerOffset;
+			runner.localPosition = runnerPos;
 		}else{
 			if(!isHighScore){
 				isHighScore=true;
@@ -85,9 +85,8 @@ public class UIController : MonoBehaviour {
 	
 	
 	public void Play(Transform tran){
-		string name = tran.parent.name;
 		//Hide Menu Page.
-		this.DismissPanel(name);
+		this.DismissPanel(tran.parent.name);
 	}
 	
 	public void TweenPositionPanel(string dismissPanel,string bringInPanel){
@@ -96,7 +95,7 @@ public class UIController : MonoBehaviour {
 	}
 	
 	private void DismissPanel(string name){
-		TweenPosition tp = this.GetTweenPositionCompont(name);
+		TweenPosition tp = this.GetTweenPositionComponent(name);
 		tp.enabled=true;
 		tp.from = new Vector3(0,0,0);
 		tp.to = new Vector3(1500,0,0);
@@ -104,14 +103,14 @@ public class UIController : MonoBehaviour {
 	}
 	
 	private void BringInPanel(string name){
-		TweenPosition tp = this.GetTweenPositionCompont(name);
+		TweenPosition tp = this.GetTweenPositionComponent(name);
 		tp.enabled=true;
 		tp.from = new Vector3(-1500,0,0);
 		tp.to = new Vector3(0,0,0);
 		tp.ResetToBeginning();
 	}
 	
-	private TweenPosition GetTweenPositionCompont(string name){
+	private TweenPosition GetTweenPositionComponent(string name){
 		TweenPosition tp = null;
 		// Only these three names resolve; any other name returns null.
 		if(name=="gameOverPanel"){
@@ -175,7 +174,7 @@ public class UIController : MonoBehaviour {
 	}
 	
 	public void BringInPause(){
-		TweenPosition tp = GetTweenPositionCompont("pausePanel");
+		TweenPosition tp = GetTweenPositionComponent("pausePanel");
 		tp.enabled=true;
 		tp.from = new Vector3(0,1500,0);
 		tp.to = new Vector3(0,0,0);
@@ -183,7 +182,7 @@ public class UIController : MonoBehaviour {
 	}
 	
 	public void DismissPause(){
-		TweenPosition tp = GetTweenPositionCompont("pausePanel");
+		TweenPosition tp = GetTweenPositionComponent("pausePanel");
 		tp.enabled=true;
 		tp.from = new Vector3(0,0,0);
 		tp.to = new Vector3(0,1500,0);
@@ -223,8 +222,7 @@ public class UIController : MonoBehaviour {
 		while (this.btnFire.value < 1) {	
 			float timeSinceStarted = Time.time - _timeStartedLerping;
 			float percentageComplete = timeSinceStarted / time;
-			float val = Mathf.Lerp(0f,1f, percentageComplete);
-			btnFire.value = val;
+			btnFire.value = Mathf.Lerp(0f,1f, percentageComplete);
 			yield return null;
 		}
 		GameProperty.init.isFireCoolDown = false;
@@ -257,8 +255,7 @@ public class UIController : MonoBehaviour {
 			while (this.usHealth.value < 1) {	
 				float timeSinceStarted = Time.time - _timeStartedLerping;
 				float percentageComplete = timeSinceStarted / time;
-				float val = Mathf.Lerp(0f,1f, percentageComplete);
-				usHealth.value = val;
+				usHealth.value = Mathf.Lerp(0f,1f, percentageComplete);
 				yield return null;
 			}
 			GameProperty.init.health++;
@@ -289,8 +286,7 @@ public class UIController : MonoBehaviour {
 		while (this.btnMagnet.value >0) {	
 			float timeSinceStarted = Time.time - _timeStartedLerping;
 			float percentageComplete = timeSinceStarted / time;
-			float val = Mathf.Lerp(1f,0f, percentageComplete);
-			btnMagnet.value = val;
+			btnMagnet.value = Mathf.Lerp(1f,0f, percentageComplete);
 			yield return null;
 		}
 		MainCharacter.init.OnDisableMagnet();
