@@ -6,7 +6,7 @@ public class GameController : MonoBehaviour {
 	public static GameController init;
 
 	public Transform lamp;
-	private Transform[] getInstane;
+	private Transform[] lamps;
 	private int index = 0;
 
 	public Transform smokeEffect;
@@ -17,7 +17,7 @@ public class GameController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		UIController.init.RegenHealth();
-		getInstane = new Transform[3];
+		lamps = new Transform[3];
 
 		// Upgrades are applied to the shared GameProperty once per game start; a fresh instance
 		// from LoadingScene prevents stacking.
@@ -28,20 +28,20 @@ public class GameController : MonoBehaviour {
 		init = this;
 		// Three lamps are reused in rotation instead of new instances.
 		for(int i = 0;i < 3; i++) {
-			getInstane[i] = Instantiate(lamp) as Transform;
-			getInstane[i].gameObject.SetActive(false);
+			lamps[i] = Instantiate(lamp) as Transform;
+			lamps[i].gameObject.SetActive(false);
 		}
 		
 		CreateLamp();
 		
-		float radom = Random.Range(15,30);
+		float delay = Random.Range(15,30);
 		// First magnet appears 15 to 29 seconds in, later ones every 40 to 69 seconds; the int
 		// overload of Random.Range excludes the max.
-		Invoke("RadomMagnet",radom);
+		Invoke("RadomMagnet",delay);
 	}
 
 	void RadomMagnet() {
-		float nextRadomSec = Random.Range(40,70);
+		float nextDelay = Random.Range(40,70);
 		
 		Vector3 pos  = MainCharacter.init.GetPosition();
 		// Spawns 25 units ahead of the hero, beyond the 20-unit lamp spawn.
@@ -49,19 +49,19 @@ public class GameController : MonoBehaviour {
 		pos.y = 0.5f;
 		Instantiate(magnetItem, pos, Quaternion.identity);
 		
-		Invoke("RadomMagnet",nextRadomSec);
+		Invoke("RadomMagnet",nextDelay);
 	}
 	
 	void CreateLamp() {
 		// Moves the oldest lamp 20 units ahead; index cycles 0, 1, 2.
-		getInstane[index].position = new Vector3(MainCharacter.init.GetPosition().x + 20.0f ,0,0);
-		getInstane[index].gameObject.SetActive(true);
+		lamps[index].position = new Vector3(MainCharacter.init.GetPosition().x + 20.0f ,0,0);
+		lamps[index].gameObject.SetActive(true);
 		index++;
 		if(index > 2) {
 			index = 0;
 		}
-		float radom = Random.Range(5,10);
-		Invoke("CreateLamp", radom);
+		float delay = Random.Range(5,10);
+		Invoke("CreateLamp", delay);
 	}
 
 	public void InstantSmokeEffect(Vector3 pos) {
