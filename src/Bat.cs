@@ -26,10 +26,8 @@ public class Bat : EnemyParent {
 			movY = posY;
 		}
 		// The lerp target is 2 beyond the start height, so the turn always happens at ±0.45.
-		float lerpPos = Mathf.Lerp(transform.position.y, getPosY + movY, 0.01f); 
 		Vector3 pos = transform.position;
-
-		pos.y = lerpPos;
+		pos.y = Mathf.Lerp(transform.position.y, getPosY + movY, 0.01f);
 		transform.position = pos;
 
 		transform.Translate(-transform.right * speed  * Time.deltaTime);

@@ -21,8 +21,7 @@ public class CameraFollower : MonoBehaviour {
 	void Update () {
 		float neededPosX = followTarget.position.x + distanceX;
 		// A lerp factor of 1 returns neededPosX exactly, so the camera snaps with no smoothing.
-		float lerp = Mathf.Lerp(transform.position.x, neededPosX, 1);
-		movingPos.x = lerp;
+		movingPos.x = Mathf.Lerp(transform.position.x, neededPosX, 1);
 		transform.position = movingPos;
 	}
 }
