@@ -57,7 +57,7 @@ public class Shop : MonoBehaviour {
 	void InitCoolDown(){
 		//CoolDown Reduction
 		fireCoolDown.FindChild("txtDescription").GetComponent<UILabel>().text = gp.DesCoolDown();
-		fireCoolDown.FindChild("txtCost").GetComponent<UILabel>().text = ""+gp.priceCoolDown();;
+		fireCoolDown.FindChild("txtCost").GetComponent<UILabel>().text = ""+gp.priceCoolDown();
 		
 		if(gp.levelCoolDown>=4){
 			fireCoolDown.FindChild("BtnFireCoolDown/Background").GetComponent<UISprite>().spriteName = "BtnTick";
@@ -74,7 +74,7 @@ public class Shop : MonoBehaviour {
 	
 	void InitMagnet(){
 		magnet.FindChild("txtDescription").GetComponent<UILabel>().text = gp.DesMagnet();
-		magnet.FindChild("txtCost").GetComponent<UILabel>().text = ""+gp.priceMagnet();;
+		magnet.FindChild("txtCost").GetComponent<UILabel>().text = ""+gp.priceMagnet();
 		if(gp.levelMagnet>=4){
 			magnet.FindChild("BtnMagnet/Background").GetComponent<UISprite>().spriteName = "BtnTick";
 		}
@@ -90,7 +90,7 @@ public class Shop : MonoBehaviour {
 	
 	void InitHealthRegen(){
 		healthRegen.FindChild("txtDescription").GetComponent<UILabel>().text = gp.DesRegen();
-		healthRegen.FindChild("txtCost").GetComponent<UILabel>().text = ""+gp.priceRegen();;
+		healthRegen.FindChild("txtCost").GetComponent<UILabel>().text = ""+gp.priceRegen();
 		// Health regen stays a hidden secret item, with no button or cost, until IsFullUpgrade
 		// reports true.
 		if(!gp.IsFullUpgrade()){
@@ -102,7 +102,7 @@ public class Shop : MonoBehaviour {
 			healthRegen.FindChild("Icon").GetComponent<UISprite>().spriteName = "itemHealthUpdate";
 			healthRegen.FindChild("BtnHealthRegen").gameObject.SetActive(true);
 			healthRegen.FindChild("txtCost").gameObject.SetActive(true);
-			healthRegen.FindChild("txtCost").GetComponent<UILabel>().text = ""+gp.priceRegen();;
+			healthRegen.FindChild("txtCost").GetComponent<UILabel>().text = ""+gp.priceRegen();
 		}
 		if(gp.levelHealthRegen>=4){
 			healthRegen.FindChild("BtnHealthRegen/Background").GetComponent<UISprite>().spriteName = "BtnTick";
