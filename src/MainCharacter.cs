@@ -224,8 +224,8 @@ public class MainCharacter : MonoBehaviour {
 		}
 	}
 
-	void FilterVelocity(float filter) {
-		if(filter < 0.5f){
+	void FilterVelocity(float velocityX) {
+		if(velocityX < 0.5f){
 			countDead++;
 			if(countDead > 3) {
 				Dead();
